@@ -23,6 +23,21 @@ namespace ShowHandlersOrder
 	    private readonly DTE2 dte2;
 	    private readonly List<HandlerInfo> baseHandlers;
 	    private readonly List<PipeInfo> basePipes;
+	    private readonly SolutionEvents solutionEvents;
+
+	    private ShowHandlersOrderCommand(Package package) {
+		    this.package = package;
+		    baseHandlers = new List<HandlerInfo>();
+		    basePipes = new List<PipeInfo>();
+		    dte2 = (DTE2) ServiceProvider.GetService(typeof(DTE));
+		    solutionEvents = dte2.Events.SolutionEvents;
+		    solutionEvents.Opened += SolutionOpened;
+		    solutionEvents.BeforeClosing += SolutionClosing;
+		    var menuItem = new OleMenuCommand(MenuItemCallback, new CommandID(CommandSet, CommandId));
+		    menuItem.BeforeQueryStatus += BeforeQueryStatus;
+		    ((OleMenuCommandService) ServiceProvider.GetService(typeof(IMenuCommandService))).AddCommand(menuItem);
+	    }
+
 	    private void SolutionOpened() {
 		    LoadBaseHandlersAndPipes();
 	    }
