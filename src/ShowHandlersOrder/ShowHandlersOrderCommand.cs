@@ -78,7 +78,7 @@ namespace ShowHandlersOrder
 				    o => o.ParameterType == parameterType && o.ResultType == resultType && !customHandlersDependencyNames.Contains(o.DependencyName)).ToList();
 			    var handlers = customHandlers.Concat(activeBaseHandlers).OrderBy(o => o.Order);
 			    var shouldAddPostfix = baseHandlers.Any(o => o.ParameterType == parameterType && o.ResultType == resultType);
-			    var message = handlers.Select(o => string.Format("{0} - {1}{2}", o.Order, o.HandlerType, shouldAddPostfix ? (o.IsCustom ? " (custom)" : " (base)") : "")).Aggregate((s, s1) => s + "\r\n" + s1);
+			    var message = handlers.Select(o => string.Format("{0} - {1}{2}", o.Order, o.HandlerType, shouldAddPostfix ? (o.IsCustom ? " (custom)" : " (base)") : "")).DefaultIfEmpty(string.Empty).Aggregate((s, s1) => s + "\r\n" + s1);
 			    OpenWindow(message);
 		    } else if (command.Properties["Type"].ToString() == "Pipe") {
 			    var pipeInfo = GetPipeFromProjectItem(dte2.SelectedItems.Item(1).ProjectItem);
@@ -95,7 +95,7 @@ namespace ShowHandlersOrder
 				    o => o.ParameterType == parameterType && o.ResultType == resultType && !customHandlersDependencyNames.Contains(o.DependencyName)).ToList();
 			    var handlers = customHandlers.Concat(activeBaseHandlers).OrderBy(o => o.Order);
 			    var shouldAddPostfix = basePipes.Any(o => o.ParameterType == parameterType && o.ResultType == resultType);
-			    var message = handlers.Select(o => string.Format("{0} - {1}{2}", o.Order, o.PipeType, shouldAddPostfix ? (o.IsCustom ? " (custom)" : " (base)") : "")).Aggregate((s, s1) => s + "\r\n" + s1);
+			    var message = handlers.Select(o => string.Format("{0} - {1}{2}", o.Order, o.PipeType, shouldAddPostfix ? (o.IsCustom ? " (custom)" : " (base)") : "")).DefaultIfEmpty(string.Empty).Aggregate((s, s1) => s + "\r\n" + s1);
 			    OpenWindow(message);
 		    }
 	    }

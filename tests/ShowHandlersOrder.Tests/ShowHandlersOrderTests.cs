@@ -44,11 +44,15 @@ namespace ShowHandlersOrder.Tests
 	    [Fact]
 	    public void ShowHandlersOrderListsCustomAndBaseHandlersLessTheReplacedOnes() {
 		    Assert.Equal("600 - GetCartHandlerCustom (custom)\r\n800 - CalculateCartHandler (base)", Show(Handler).ToolWindowText);
+		    Assert.Equal("", Show("Extensions/Handlers/NewHandler.cs", "Insite.Sample",
+			    "Extensions/Handlers/NewHandler.cs", "public abstract class NewHandler : HandlerBase<NewParameter, NewResult> { }").ToolWindowText);
 	    }
 
 	    [Fact]
 	    public void ShowPipesOrderListsCustomAndBasePipes() {
 		    Assert.Equal("200 - CreateCartLinesPipe (base)\r\n250 - AddTaxPipe (custom)\r\n300 - AddPricingPipe (base)", Show(Pipe).ToolWindowText);
+		    Assert.Equal("", Show("Extensions/Pipes/NewPipe.cs", "Insite.Sample",
+			    "Extensions/Pipes/NewPipe.cs", "public abstract class NewPipe : IPipe<NewParameter, NewResult> { }").ToolWindowText);
 	    }
 
 	    [Fact]
