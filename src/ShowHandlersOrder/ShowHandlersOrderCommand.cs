@@ -88,14 +88,14 @@ namespace ShowHandlersOrder
 			    }
 			    var parameterType = pipeInfo.ParameterType;
 			    var resultType = pipeInfo.ResultType;
-			    var customHandlers =
+			    var customPipes =
 				    GetAllPipesFromSolution().Where(o => o.ParameterType == parameterType && o.ResultType == resultType).ToList();
-			    var customHandlersDependencyNames = customHandlers.Where(o => o.DependencyName != null).Select(o => o.DependencyName).ToList();
-			    var activeBaseHandlers = basePipes.Where(
-				    o => o.ParameterType == parameterType && o.ResultType == resultType && !customHandlersDependencyNames.Contains(o.DependencyName)).ToList();
-			    var handlers = customHandlers.Concat(activeBaseHandlers).OrderBy(o => o.Order);
+			    var customPipesDependencyNames = customPipes.Where(o => o.DependencyName != null).Select(o => o.DependencyName).ToList();
+			    var activeBasePipes = basePipes.Where(
+				    o => o.ParameterType == parameterType && o.ResultType == resultType && !customPipesDependencyNames.Contains(o.DependencyName)).ToList();
+			    var pipes = customPipes.Concat(activeBasePipes).OrderBy(o => o.Order);
 			    var shouldAddPostfix = basePipes.Any(o => o.ParameterType == parameterType && o.ResultType == resultType);
-			    var message = handlers.Select(o => string.Format("{0} - {1}{2}", o.Order, o.PipeType, shouldAddPostfix ? (o.IsCustom ? " (custom)" : " (base)") : "")).DefaultIfEmpty(string.Empty).Aggregate((s, s1) => s + "\r\n" + s1);
+			    var message = pipes.Select(o => string.Format("{0} - {1}{2}", o.Order, o.PipeType, shouldAddPostfix ? (o.IsCustom ? " (custom)" : " (base)") : "")).DefaultIfEmpty(string.Empty).Aggregate((s, s1) => s + "\r\n" + s1);
 			    OpenWindow(message);
 		    }
 	    }
@@ -143,14 +143,14 @@ namespace ShowHandlersOrder
 		    var text = File.ReadAllText(item.Properties.Item("FullPath").Value.ToString());
 		    var order = GetPipeOrderFromFile(text);
 		    var dependencyName = GetDependencyNameFromFile(text);
-		    var handler = FindPipeInheritedFromPipeBase(text) ?? FindPipeInheritedNotFromPipeBase(text);
-		    if (handler == null) {
+		    var pipe = FindPipeInheritedFromPipeBase(text) ?? FindPipeInheritedNotFromPipeBase(text);
+		    if (pipe == null) {
 			    return null;
 		    }
-		    handler.IsCustom = true;
-		    handler.DependencyName = dependencyName ?? handler.PipeType;
-		    handler.Order = order > 0 ? order : handler.Order;
-		    return handler;
+		    pipe.IsCustom = true;
+		    pipe.DependencyName = dependencyName ?? pipe.PipeType;
+		    pipe.Order = order > 0 ? order : pipe.Order;
+		    return pipe;
 	    }
 
 	    private int GetHandlerOrderFromFile(string text) {
@@ -234,16 +234,16 @@ namespace ShowHandlersOrder
 			    return null;
 		    }
 		    var basePipeName = result.Groups[2].Value.Split('.').Last();
-		    var handler = basePipes.FirstOrDefault(o => o.PipeType.Equals(basePipeName, StringComparison.InvariantCultureIgnoreCase));
-		    if (handler == null) {
+		    var pipe = basePipes.FirstOrDefault(o => o.PipeType.Equals(basePipeName, StringComparison.InvariantCultureIgnoreCase));
+		    if (pipe == null) {
 			    return null;
 		    }
 		    return new PipeInfo {
 			    PipeType = result.Groups[1].Value,
-			    BaseType = handler.PipeType,
-			    ParameterType = handler.ParameterType,
-			    ResultType = handler.ResultType,
-			    Order = handler.Order
+			    BaseType = pipe.PipeType,
+			    ParameterType = pipe.ParameterType,
+			    ResultType = pipe.ResultType,
+			    Order = pipe.Order
 		    };
 	    }
 
