@@ -14,7 +14,7 @@ using Microsoft.VisualStudio.Shell.Interop;
 
 namespace ShowHandlersOrder
 {
-    internal sealed partial class ShowHandlersOrderCommand
+    internal sealed class ShowHandlersOrderCommand
     {
 	    public const int CommandId = 0x0100;
 
