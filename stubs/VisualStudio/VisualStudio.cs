@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using EnvDTE;
 using EnvDTE80;
+using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
@@ -89,7 +90,7 @@ namespace VisualStudio
 
 	    public int QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject) {
 		    ppvObject = services.TryGetValue(guidService, out var service) ? Marshal.GetIUnknownForObject(service) : IntPtr.Zero;
-		    return service == null ? unchecked((int) 0x80004002) : 0;
+		    return service == null ? VSConstants.E_NOINTERFACE : VSConstants.S_OK;
 	    }
 
 	    private void CreateToolWindow(uint flags, uint id, object pane, ref Guid tool, ref Guid slot, ref Guid activate, Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider, string caption, int[] position, out IVsWindowFrame frame) {
